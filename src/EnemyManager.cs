@@ -146,7 +146,7 @@ public class EnemyManager : MonoBehaviour
         break;
       case 'A':
         type = Projectile.eType.fruit;
-        fruitType = (Random.Range(0f, 1f) < 0.5f ? Projectile.eFruitType.appleGreen : Projectile.eFruitType.appleRed);
+        fruitType = (Random.Range(0f, 1f) < 0.5f ? Projectile.eFruitType.apple01 : Projectile.eFruitType.apple02);
         break;
       case 'B':
         type = Projectile.eType.fruit;
@@ -186,7 +186,7 @@ public class EnemyManager : MonoBehaviour
         break;
       case 'P':
         type = Projectile.eType.fruit;
-        fruitType = (Random.Range(0f, 1f) < 0.5f ? Projectile.eFruitType.peach01 : Projectile.eFruitType.peach02);
+        fruitType = (Random.Range(0f, 1f) < 0.5f ? Projectile.eFruitType.pepper01 : Projectile.eFruitType.pepper02);
         break;
       case 'I':
         type = Projectile.eType.fruit;
@@ -202,7 +202,7 @@ public class EnemyManager : MonoBehaviour
         break;
       case 'S':
         type = Projectile.eType.fruit;
-        fruitType = (Random.Range(0f, 1f) < 0.5f ? Projectile.eFruitType.strawberry01 : Projectile.eFruitType.strawberry02);
+        fruitType = (Random.Range(0f, 1f) < 0.5f ? Projectile.eFruitType.raisin01 : Projectile.eFruitType.raisin02);
         break;
       default:
         type = Projectile.eType.fruit;

@@ -25,7 +25,7 @@ public class MissionGUIManager : MonoBehaviour
 		m_hatCheck = m_pivot.FindChild( "HatCheck" ).GetComponent<OTSpriteCheckbox>();
 		m_hatCheck.DelOnClick = OnHatCheck;
 		// The checkbox starts out matching the saved top hat setting.
-		m_hatCheck.State = Game.INSTANCE.GameData.HasTopHat.Value ? OTSpriteCheckbox.eState.active : OTSpriteCheckbox.eState.inactive;
+		m_hatCheck.State = Game.INSTANCE.GameData.HasTopHat.Value ? OTSpriteCheckbox.eState.active : OTSpriteCheckbox.eState.idle;
 		m_locked = m_pivot.FindChild( "Locked" );
 		m_hatCheckText = m_pivot.FindChild( "TopHatLbl" ).GetComponent<OTText>();
 		m_pivot.gameObject.SetActive( false );

@@ -35,5 +35,13 @@ public class OTDebugMessage : MonoBehaviour
 
 	public static void ShowMessage(string message, float ttl = Mathf.Infinity)
 	{
+		GameObject go = new GameObject("OTDebugMessage");
+		go.layer = DEBUG_LAYER;
+		go.AddComponent<TextMesh>().text = message;
+		go.AddComponent<BoxCollider>();
+		OTDebugMessage debugMessage = go.AddComponent<OTDebugMessage>();
+		debugMessage.ttl = ttl;
+		debugMessage.cam = OTCameras.GetTopCamera();
+		go.transform.position = debugMessage.cam.transform.position + Vector3.forward;
 	}
 }

@@ -60,7 +60,7 @@ public class PlayerScore : MonoBehaviour
                 OTCore.INSTANCE.Achievement.ReportAchievement(Constants.AchievementShark);
             }
         }
-        else if (Game.INSTANCE.Mode == Game.eMode.arcade)
+        else if (Game.INSTANCE.Mode == Game.eMode.mission)
         {
             bool isAllCompleted = true;
             bool isAllPerfected = true;

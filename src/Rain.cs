@@ -134,6 +134,10 @@ public class Rain : MonoBehaviour
 
 	public void DoWind()
 	{
+		if( m_state < eState.extreme )
+		{
+			State = m_state + 1;
+		}
 	}
 
 	public void DoWindSplash(Vector3 pos)

@@ -145,7 +145,7 @@ public class Waves
     {
         switch( mode )
         {
-            case Game.eMode.Level:
+            case Game.eMode.mission:
                 {
                     if( waveIndex >= arMissionWaves.Length )
                     {
@@ -154,7 +154,7 @@ public class Waves
                     return arMissionWaves[waveIndex];
                 }
 
-            // Every mode but Level uses the survival table.
+            // Every mode but mission uses the survival table.
             default:
                 {
                     // A negative index is not checked and would throw.

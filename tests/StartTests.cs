@@ -1,0 +1,22 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests : PhoneTest
+{
+	[Fact]
+	public void MenuButtonsSlideInWhileTheAmbiencePlays()
+	{
+		Phone phone = new Phone();
+		phone.Wait(1f);
+		Assert.DoesNotContain("button MenuGUI/Buttons/survival", phone.Show());
+
+		phone.Wait(2f);
+
+		foreach (string button in new[] { "mission", "survival", "leaderboards", "achievements", "shop", "credits" })
+		{
+			Assert.Contains("button MenuGUI/Buttons/" + button + "\n", phone.Show() + "\n");
+		}
+		Assert.True(GameObject.Find("Game/GameMusic/Ambient").GetComponent<AudioSource>().isPlaying);
+		Assert.Contains("[google play] connect", Printed);
+	}
+}
