@@ -15,22 +15,9 @@ public class MissionTests : PhoneTest
 		phone.Wait(2f);
 		Assert.Contains("text GameGUI/Wave \"Fruity fun\"", phone.Show());
 
-		// Held as a careful player would: lifted only while a bomb is the next thing to reach the mouth.
-		Vector3 mouth = ProjectilePathManager.INSTANCE.GetThrowPath(0).GetCatmullNormalizedPosition(1f);
-		Transform clones = GameObject.Find("ProjectileManager/Clones").transform;
-		bool holding = false;
-		for (int i = 0; i < 60 * 120 && Game.INSTANCE.GameState != Game.eState.Results; i++)
-		{
-			Projectile next = clones.GetComponentsInChildren<Projectile>().OrderBy(p => (p.transform.position - mouth).magnitude).FirstOrDefault();
-			bool bomb = next != null && next.Type == Projectile.eType.bomb && (next.transform.position - mouth).magnitude < 0.5f;
-			if (bomb == holding)
-			{
-				if (holding) phone.Release(); else phone.Hold();
-				holding = !holding;
-			}
-			phone.Wait(1f / 60f);
-		}
+		SurvivalTests.Play(phone, () => Game.INSTANCE.GameState == Game.eState.End);
 		phone.Release();
+		phone.Wait(3.5f);
 		Assert.Equal(Game.eState.Results, Game.INSTANCE.GameState);
 		Assert.Equal(63, Game.INSTANCE.Player.ProjectilesEaten.Count);
 
