@@ -62,8 +62,8 @@ public class AutoRainbow : MonoBehaviour
             else
             {
                 HSBColor hsb = HSBColor.FromColor(m_curColor);
-                // Hue is clamped, so it climbs to 1 and stays there.
-                hsb.h = Mathf.Clamp01(hsb.h + (Time.deltaTime * m_speed));
+                // Hue wraps from 1 back to 0, so the colour loops through the rainbow.
+                hsb.h = Mathf.Repeat(hsb.h + (Time.deltaTime * m_speed), 1.0f);
                 m_curColor = hsb.ToColor();
 
                 if (!m_overwriteAlpha)

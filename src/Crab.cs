@@ -89,9 +89,9 @@ public class Crab : MonoBehaviour
 	{
 		m_offset += m_speed * Time.deltaTime;
 
-		// Exact equality with the bounds is only hit after a clamp in an earlier frame; the offset
-		// may overshoot by one step before being clamped below.
-		if (m_stateTimer > m_moveTime || m_offset == c_maxOffset || m_offset == -c_maxOffset)
+		// The offset may overshoot a bound by one step; the walk then stops before the position
+		// moves past it.
+		if (m_stateTimer > m_moveTime || m_offset >= c_maxOffset || m_offset <= -c_maxOffset)
 		{
 			m_idleTime = Random.Range(3f, 10f);
 			State = eState.idle;

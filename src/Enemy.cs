@@ -46,6 +46,7 @@ public class Enemy : MonoBehaviour
 
 	void OnDisable()
 	{
+		CancelInvoke("LateThrow");
 		if (m_animator != null)
 		{
 			m_animator.speed = 1f;

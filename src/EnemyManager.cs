@@ -294,11 +294,11 @@ public class EnemyManager : MonoBehaviour
       }
 
       // A mission round ends only when nothing is pending or in flight. A survival round ends as
-      // soon as every projectile is scheduled, so the next wave starts while projectiles are still
+      // soon as every projectile is thrown, so the next wave starts while projectiles are still
       // in the air.
       if (m_nbProjectiles == 0)
       {
-        if ((m_pendingProjectiles == 0 && Projectile.NbActive == 0) || Game.INSTANCE.Mode == Game.eMode.survival)
+        if (m_pendingProjectiles == 0 && (Projectile.NbActive == 0 || Game.INSTANCE.Mode == Game.eMode.survival))
         {
           // Finished enemy round
           m_isPlaying = false;

@@ -133,6 +133,7 @@ public class GameMusic : MonoBehaviour
         }
 
         m_musicPlaying = music;
+        m_state = eState.none;
 
         m_music.clip = Resources.Load<AudioClip>(c_arSongNames[(int)m_musicPlaying]);
         m_music.loop = true;
@@ -153,9 +154,11 @@ public class GameMusic : MonoBehaviour
 
     public void PlayAmbient()
     {
-        // Returns early so a repeat call does not restart the loop or reset its volume to zero.
+        // Returns early so a repeat call does not restart the loop or reset its volume to zero; a
+        // fade-out still running turns into a fade-in from the volume it reached.
         if (m_ambient.isPlaying)
         {
+            m_ambientState = eAmbientState.fadeinambient;
             return;
         }
         m_ambient.volume = 0f;

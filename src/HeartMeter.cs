@@ -57,9 +57,9 @@ public class HeartMeter : MonoBehaviour
 	{
 		for( int i = 0; i < 6; ++i )
 		{
-			m_arFullIcons[i].SetActive( isVisible );
-			m_arHalfIcons[i].SetActive( isVisible );
-			m_arEmptyIcons[i].SetActive( isVisible );
+			m_arFullIcons[i].SetActive( isVisible && m_arHungerStates[i] == eHungerState.full );
+			m_arHalfIcons[i].SetActive( isVisible && m_arHungerStates[i] == eHungerState.half );
+			m_arEmptyIcons[i].SetActive( isVisible && m_arHungerStates[i] == eHungerState.empty );
 		}
 	}
 	/// <summary>

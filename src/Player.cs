@@ -275,9 +275,9 @@ public class Player : MonoBehaviour
     {
         m_hunger.OnBomb();
 
-        // When the bomb has just emptied hunger, Starve already ran and cleared IsPlaying, so this
-        // branch is taken only if play continued.
-        if (m_hunger.Hunger <= 0 && m_isPlaying)
+        // When the bomb has just emptied hunger, Starve already ran and cleared IsPlaying, so the
+        // bump is skipped; it plays only if play continued.
+        if (m_hunger.Hunger <= 0 && !m_isPlaying)
         {
             //skip bump as we're done
         }
@@ -301,7 +301,7 @@ public class Player : MonoBehaviour
             m_hunger.OnMiss(projectile.Type);
         }
         // Skips the hit animation and sound when this miss ended the run.
-        if (m_hunger.Hunger <= 0 && m_isPlaying)
+        if (m_hunger.Hunger <= 0 && !m_isPlaying)
         {
             //skip trigger as we're done
         }

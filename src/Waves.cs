@@ -124,7 +124,7 @@ public class Waves
     /// NbProjectiles uses the default of 12.
     /// </summary>
     static Wave[] arMissionWaves = new Wave[]{
-    new Wave{ NbMonkeys=1, ThrowSpeed=new AccelFloat( 1.2f, -0.01f, 0.3f ), ThrowForce=new AccelFloat( 1.2f, 0.005f, 1.5f ), RainState=Rain.eState.none, Music=GameMusic.eMusic.cocoisland, ThrowSpeedDelta=1.05f, Name="Fruity fun", Pattern="ABOEKLNZSMABOEKLNZSMABOEKLNZSMABOEKLNZSMABOEKLNZSMABOEKLNZSMABOEKLNZSM", HungerTime=0.5f },
+    new Wave{ NbMonkeys=1, ThrowSpeed=new AccelFloat( 1.2f, -0.01f, 0.3f ), ThrowForce=new AccelFloat( 1.2f, 0.005f, 0.0f, 1.5f ), RainState=Rain.eState.none, Music=GameMusic.eMusic.cocoisland, ThrowSpeedDelta=1.05f, Name="Fruity fun", Pattern="ABOEKLNZSMABOEKLNZSMABOEKLNZSMABOEKLNZSMABOEKLNZSMABOEKLNZSMABOEKLNZSM", HungerTime=0.5f },
     new Wave {NbMonkeys = 3, ThrowSpeed = new AccelFloat(0.5f, -0.01f, 0.2f), ThrowForce = new AccelFloat(1.2f), Music = GameMusic.eMusic.tortillabay, Name = "Kiwi mania", Pattern = "KKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKKMKKKKKKKKKKKKKKKKKKKKKKKKKKKMKKKKKKKKKKKKKKKMKKKKKKKKKKKKKKKKKMMKKKKKKKKKKKK", ForcedEnemy="MonkeyGreen", HungerTime=0.05f, EatGain=11 },
     new Wave {NbMonkeys = 1, ThrowSpeed = new AccelFloat(0.3f), ThrowForce = new AccelFloat(1.5f), ThrowSpeedDelta = 0.0f, Name = "Meet meat", Pattern = "MMMMMMMMMMMMMMMMMMMMMMMMMMMMMMMMMXMMMMMMXMMMMMMXMMMMMMX", Music=GameMusic.eMusic.veggiebandido, ForcedEnemy = "MonkeyRed" },
     new Wave {NbMonkeys = 3, NbProjectiles =40, BombProbability=new AccelFloat(0.3f), ThrowSpeed = new AccelFloat(1.0f), ThrowForce = new AccelFloat(2.5f), ThrowSpeedDelta=0.0f, RainState=Rain.eState.light, Music=GameMusic.eMusic.veggiebandido, Name="Montease", HungerTime=0.4f, ForcedEnemy="MonkeyGinger", MonkeyTease=true },

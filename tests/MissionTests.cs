@@ -20,6 +20,7 @@ public class MissionTests : PhoneTest
 		phone.Wait(3.5f);
 		Assert.Equal(Game.eState.Results, Game.INSTANCE.GameState);
 		Assert.Equal(63, Game.INSTANCE.Player.ProjectilesEaten.Count);
+		Assert.Equal(1.5f, Game.INSTANCE.EnemyManager.ThrowForce);
 
 		phone.Wait(8f);
 		string shown = phone.Show();
@@ -94,6 +95,22 @@ public class MissionTests : PhoneTest
 		LoseToTheMissionMenu(phone);
 		Assert.Equal(0f, Turn(0f, camera.transform.eulerAngles.z), 0);
 		Assert.Null(GameObject.Find("OTOverlay/Overlay"));
+	}
+
+	[Fact]
+	public void ATeasingMonkeyHiddenBeforeItsLateThrowComesBackReadyToThrow()
+	{
+		Phone phone = SurvivalTests.StartSurvival(new Phone());
+		Enemy monkey = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/MonkeyGinger"))).GetComponent<Enemy>();
+		monkey.IsTease = true;
+		monkey.Throw(1f, Projectile.eType.fruit);
+		Assert.False(monkey.CanThrow());
+
+		monkey.gameObject.SetActive(false);
+		phone.Wait(5f);
+		monkey.gameObject.SetActive(true);
+
+		Assert.True(monkey.CanThrow());
 	}
 
 	private static float Turn(float from, float to)

@@ -19,4 +19,24 @@ public class StartTests : PhoneTest
 		Assert.True(GameObject.Find("Game/GameMusic/Ambient").GetComponent<AudioSource>().isPlaying);
 		Assert.Contains("[google play] connect", Printed);
 	}
+
+	[Fact]
+	public void MusicAndAmbienceAskedForDuringTheirFadeOutPlayOn()
+	{
+		Phone phone = new Phone();
+		phone.Wait(3f);
+		GameMusic music = Game.INSTANCE.GameMusic;
+		music.Play(GameMusic.eMusic.cocoisland);
+		music.StopMusic();
+		music.StopAmbient();
+		phone.Wait(0.2f);
+
+		music.Play(GameMusic.eMusic.banarama);
+		music.PlayAmbient();
+		phone.Wait(3f);
+
+		Assert.True(GameObject.Find("Game/GameMusic/Music").GetComponent<AudioSource>().isPlaying);
+		Assert.Equal("Banarama", GameObject.Find("Game/GameMusic/Music").GetComponent<AudioSource>().clip.name);
+		Assert.True(GameObject.Find("Game/GameMusic/Ambient").GetComponent<AudioSource>().isPlaying);
+	}
 }

@@ -51,6 +51,7 @@ public class SurvivalTests : PhoneTest
 		Assert.Equal(0f, rain.emissionRate);
 
 		Play(phone, () => Game.INSTANCE.WaveNumber == 1 && Game.INSTANCE.GameState == Game.eState.Gameplay);
+		Assert.Equal(130, Game.INSTANCE.EnemyManager.NbActiveProjectiles - Projectile.NbActive); // wave 0 left none unthrown
 		Assert.Equal(10f, rain.emissionRate);
 		Play(phone, () => Game.INSTANCE.WaveNumber == 2 && Game.INSTANCE.GameState == Game.eState.Gameplay);
 		Assert.Equal(50f, rain.emissionRate);
