@@ -20,6 +20,7 @@ public class Crab : MonoBehaviour
 	const float c_maxOffset = 1f;
 	int m_nbClickCount = 0;
 	const int c_eggClickCount = 10;
+	const int c_crabLayer = 10;
 
 	float m_offset = 0;
 	Vector3 m_initPosition = Vector3.zero;
@@ -58,7 +59,7 @@ public class Crab : MonoBehaviour
 
 		// Check for egg click
 		if (Game.INSTANCE != null && Game.INSTANCE.IsPlaying && m_nbClickCount < c_eggClickCount
-			&& OTPhysicsHelper.HasLayerTapped(OTCameras.INSTANCE.GUICamera.camera, c_eggClickCount))
+			&& OTPhysicsHelper.HasLayerTapped(OTCameras.INSTANCE.GUICamera.camera, c_crabLayer))
 		{
 			// Runs once, on the tenth tap; the counter check above stops further taps.
 			if (++m_nbClickCount == c_eggClickCount) // Secret!

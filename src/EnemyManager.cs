@@ -12,7 +12,7 @@ public class EnemyManager : MonoBehaviour
   private const int c_maxFastThrows = 5;
   private const float c_fastThrowMultiplier = 3f;
   #endregion
-  #region Memders
+  #region Members
   private string[] m_arEnemyNames = { "Ginger", "Blue", "Green", "Pink", "Purple", "Red", "Yellow", "BlackNWhite" };
   private Enemy[] m_enemies = new Enemy[MaxEnemies];
   private ParticleSystem[] m_smoke = new ParticleSystem[MaxEnemies];
@@ -134,9 +134,9 @@ public class EnemyManager : MonoBehaviour
   /// Turns one pattern or forced-fruit letter into a projectile. An unknown letter gives a fruit
   /// and leaves fruitType as it was passed in.
   /// </summary>
-  private void ScanProjectileType(char KEY, ref Projectile.eType type, ref Projectile.eFruitType fruitType)
+  private void ScanProjectileType(char letter, ref Projectile.eType type, ref Projectile.eFruitType fruitType)
   {
-    switch (KEY)
+    switch (letter)
     {
       case 'M':
         type = Projectile.eType.bomb;

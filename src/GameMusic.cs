@@ -48,11 +48,11 @@ public class GameMusic : MonoBehaviour
 
     void Start()
     {
-        GameObject giChild = new GameObject("Music");
+        GameObject musicChild = new GameObject("Music");
 
-        giChild.transform.parent = gameObject.transform;
+        musicChild.transform.parent = gameObject.transform;
 
-        m_music = giChild.AddComponent<AudioSource>();
+        m_music = musicChild.AddComponent<AudioSource>();
 
         GameObject ambChild = new GameObject("Ambient");
         ambChild.transform.parent = gameObject.transform;

@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class ProjectilePath : MonoBehaviour
 {
-    const int m_nbSamples = 100;
-    const int m_nbDistances = 500;
+    const int c_nbSamples = 100;
+    const int c_nbDistances = 500;
     Vector3[] m_childPositions;
     /// <summary>
-    /// m_lookup[i] is the spline parameter at which i/m_nbSamples of the total path length has been
+    /// m_lookup[i] is the spline parameter at which i/c_nbSamples of the total path length has been
     /// travelled.
     /// </summary>
-    float[] m_lookup = new float[m_nbSamples]; // contains normalized distance that corresponds to an equal sample from 0 to nbSamples
+    float[] m_lookup = new float[c_nbSamples]; // contains normalized distance that corresponds to an equal sample from 0 to nbSamples
 
     void Start()
     {
@@ -23,10 +23,10 @@ public class ProjectilePath : MonoBehaviour
     void OnDrawGizmos()
     {
         Vector3 pos = GetCatmullPosition( 0.0f );
-        for( int i = 1; i < m_nbSamples; ++i )
+        for( int i = 1; i < c_nbSamples; ++i )
         {
-            Vector3 posNew = GetCatmullPosition( i / (float)m_nbSamples );
-            Gizmos.color = new Color( i / (float)m_nbSamples, 1.0f - i / (float)m_nbSamples, 0.0f );
+            Vector3 posNew = GetCatmullPosition( i / (float)c_nbSamples );
+            Gizmos.color = new Color( i / (float)c_nbSamples, 1.0f - i / (float)c_nbSamples, 0.0f );
             Gizmos.DrawLine( pos, posNew );
             pos = posNew;
         }
@@ -46,40 +46,40 @@ public class ProjectilePath : MonoBehaviour
         }
 
         Vector3 prev = GetCatmullPosition(0.0f);
-        float[] distanceArray = new float[m_nbDistances];
+        float[] distanceArray = new float[c_nbDistances];
         distanceArray[0] = 0.0f;
-        for (int i = 1; i < m_nbDistances; ++i)
+        for (int i = 1; i < c_nbDistances; ++i)
         {
             // The last sample is at (499/500), not 1.0, so the final stretch of the path is left
             // out of the length table.
-            Vector3 cur = GetCatmullPosition(i / (float)m_nbDistances);
+            Vector3 cur = GetCatmullPosition(i / (float)c_nbDistances);
             distanceArray[i] = distanceArray[i - 1] + Vector3.Distance(cur, prev);
             prev = cur;
         }
 
-        for (int i = 0; i < m_nbDistances; ++i)
+        for (int i = 0; i < c_nbDistances; ++i)
         {
             // Normalizes so the last entry is exactly 1; a path with all points coincident gives a
             // total of zero and divides by zero here.
-            distanceArray[i] /= distanceArray[m_nbDistances - 1];
+            distanceArray[i] /= distanceArray[c_nbDistances - 1];
         }
 
         m_lookup[0] = 0.0f;
         int lastIdx = 0;
-        for (int i = 1; i < m_nbSamples; ++i)
+        for (int i = 1; i < c_nbSamples; ++i)
         {
-            // Fallback if no distance entry reaches the target; note it divides by m_nbSamples,
-            // not m_nbDistances.
-            m_lookup[i] = lastIdx / (float)m_nbSamples;
+            // Fallback if no distance entry reaches the target; note it divides by c_nbSamples,
+            // not c_nbDistances.
+            m_lookup[i] = lastIdx / (float)c_nbSamples;
             // lastIdx is never reset, so the scan is a single forward pass since cumulative
             // distance only grows.
-            for (; lastIdx < m_nbDistances; ++lastIdx)
+            for (; lastIdx < c_nbDistances; ++lastIdx)
             {
-                if (distanceArray[lastIdx] >= i / (float)m_nbSamples)
+                if (distanceArray[lastIdx] >= i / (float)c_nbSamples)
                 {
                     // Example: if distance 0.25 is first reached at entry 125, the lookup holds
                     // 125/500 = 0.25.
-                    m_lookup[i] = lastIdx / (float)m_nbDistances;
+                    m_lookup[i] = lastIdx / (float)c_nbDistances;
                     break;
                 }
             }
@@ -92,18 +92,18 @@ public class ProjectilePath : MonoBehaviour
     /// </summary>
     public Vector3 GetCatmullNormalizedPosition( float norm )
     {
-        float desiredSample = norm * m_nbSamples;
+        float desiredSample = norm * c_nbSamples;
         int indexSample = Mathf.Clamp((int)(desiredSample), 0, m_lookup.Length-1);
         Vector3 posA = GetCatmullPosition(m_lookup[indexSample]);
         Vector3 posB = Vector3.zero;
         // Past the last sample there is no lookup entry, so the path end at parameter 1 is used.
-        if( indexSample + 1 >= m_nbSamples )
+        if( indexSample + 1 >= c_nbSamples )
         {
             posB = GetCatmullPosition(1.0f);
         }
         else
         {
-            posB = GetCatmullPosition(m_lookup[Mathf.Clamp(indexSample+1, 0, m_nbSamples-1)]);
+            posB = GetCatmullPosition(m_lookup[Mathf.Clamp(indexSample+1, 0, c_nbSamples-1)]);
         }
 
         // The fraction of desiredSample, e.g. norm 0.234 gives sample 23 and weight 0.4.

@@ -12,7 +12,7 @@ public class Rain : MonoBehaviour
 		qty
 	}
 
-	private const float c_windTime = 0.25f;
+	private const float c_rainVolume = 0.25f;
 	private const float c_lightningAvgTime = 5;
 	private const float c_lightningDeltaTime = 2;
 	private const float c_lightningEffectTime = 0.5f;
@@ -101,8 +101,7 @@ public class Rain : MonoBehaviour
 		m_rainAudio = gameObject.AddComponent<AudioSource>();
 		m_rainAudio.clip = Resources.Load<AudioClip>("Audio/rain");
 		m_rainAudio.loop = true;
-		// The volume reuses c_windTime, giving 0.25.
-		m_rainAudio.volume = c_windTime;
+		m_rainAudio.volume = c_rainVolume;
 
 		m_windSplash = transform.FindChild("WindSplash").GetComponent<ParticleSystem>();
 		// Must come last, since the State setter uses the audio source and every child found

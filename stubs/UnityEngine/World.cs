@@ -17,8 +17,8 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 		class Invocation { public MonoBehaviour target; public string method; public double due; public bool done; }
 		static readonly List<Invocation> s_invokes = new List<Invocation>();
-		class Doom { public Object obj; public double due; }
-		static readonly List<Doom> s_destroys = new List<Doom>();
+		class PendingDestroy { public Object obj; public double due; }
+		static readonly List<PendingDestroy> s_destroys = new List<PendingDestroy>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static bool s_inFixed;
 
@@ -193,17 +193,17 @@ namespace UnityEngine
 		// ---- Destroy ----
 		internal static void DestroyLater(Object obj, float delay)
 		{
-			if (Object.Alive(obj)) s_destroys.Add(new Doom { obj = obj, due = Time.s_time + delay });
+			if (Object.Alive(obj)) s_destroys.Add(new PendingDestroy { obj = obj, due = Time.s_time + delay });
 		}
 		static void RunDestroys()
 		{
 			while (true)
 			{
 				double now = Time.s_time + 1e-9;
-				List<Doom> due = s_destroys.FindAll(d => d.due <= now);
+				List<PendingDestroy> due = s_destroys.FindAll(d => d.due <= now);
 				if (due.Count == 0) return;
 				s_destroys.RemoveAll(d => d.due <= now);
-				foreach (Doom d in due) DestroyNow(d.obj);
+				foreach (PendingDestroy d in due) DestroyNow(d.obj);
 			}
 		}
 		internal static void DestroyNow(Object obj)
