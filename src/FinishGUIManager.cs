@@ -29,7 +29,7 @@ public class FinishGUIManager : MonoBehaviour
 
     private FinishGUIManager.eState m_state;
 
-    private float m_rollTime = 0.2f;
+    private float m_rollTime = c_rollTimerInit;
 
     private float m_stateTimer;
 
@@ -139,7 +139,7 @@ public class FinishGUIManager : MonoBehaviour
     private void InitScoreRoll()
     {
         this.m_rollTimer = 0f;
-        this.m_rollTime = 0.2f;
+        this.m_rollTime = c_rollTimerInit;
     }
 
     private void InitSlideIn()
@@ -170,7 +170,7 @@ public class FinishGUIManager : MonoBehaviour
     {
         Game.INSTANCE.Sounds.StopShine();
         this.SetResultsVisible(false);
-        base.Invoke("LateDeactivate", 1f);
+        base.Invoke("LateDeactivate", c_slideInOutTime);
     }
 
     private void InitWait()
@@ -178,38 +178,37 @@ public class FinishGUIManager : MonoBehaviour
         iTween.ScaleTo(this.m_backShine.gameObject, iTween.Hash(new object[] { "x", 1.75f, "y", 1.75f, "time", 1f, "easetype", iTween.EaseType.spring }));
         this.m_backShine.localPosition = this.m_trophies.GetCurrentTrophyPosition();
         Trophies mTrophies = this.m_trophies;
-        // Trophy indices appear to repeat bronze, silver and gold in groups of three, with 9
-        // taking its own sound; any other value plays nothing.
+        // Bronze, silver and gold each take their sound, and the shark trophy its own.
         switch (mTrophies.CurrentTrophy)
         {
-            case 0:
-            case 3:
-            case 6:
+            case (int)TrophyType.BronzeBowl:
+            case (int)TrophyType.BronzeCup:
+            case (int)TrophyType.BronzeTrophy:
             {
                 Game.INSTANCE.GameMusic.PlayAmbient();
                 Game.INSTANCE.Sounds.PlaySound(GUISounds.eGUISound.winbronzecup);
                 break;
             }
 
-            case 1:
-            case 4:
-            case 7:
+            case (int)TrophyType.SilverBowl:
+            case (int)TrophyType.SilverCup:
+            case (int)TrophyType.SilverTrophy:
             {
                 Game.INSTANCE.GameMusic.PlayAmbient();
                 Game.INSTANCE.Sounds.PlaySound(GUISounds.eGUISound.winsilvercup);
                 break;
             }
 
-            case 2:
-            case 5:
-            case 8:
+            case (int)TrophyType.GoldBowl:
+            case (int)TrophyType.GoldCup:
+            case (int)TrophyType.GoldTrophy:
             {
                 Game.INSTANCE.Sounds.PlayShine();
                 Game.INSTANCE.Sounds.PlaySound(GUISounds.eGUISound.wingoldcup);
                 break;
             }
 
-            case 9:
+            case Trophies.c_sharkTrophyID:
             {
                 Game.INSTANCE.Sounds.PlayShine();
                 Game.INSTANCE.Sounds.PlaySound(GUISounds.eGUISound.winsharkcup);
@@ -386,8 +385,7 @@ public class FinishGUIManager : MonoBehaviour
             if (this.m_rollTimer > this.m_rollTime && !this.m_trophies.IsDone())
             {
                 Game.INSTANCE.Sounds.PlayPoints();
-                // Never drops below the 0.025 s floor.
-                this.m_rollTime = Mathf.Max(0.025f, this.m_rollTime * 0.95f);
+                this.m_rollTime = Mathf.Max(c_rollMinTimer, this.m_rollTime * c_rollTimerAccel);
                 this.m_rollTimer = 0f;
                 this.m_waitTime = this.m_trophies.ShowProjectile();
             }
@@ -417,7 +415,7 @@ public class FinishGUIManager : MonoBehaviour
     private void UpdateSlideIn()
     {
         // Moves on after the one-second slide-in time, which is longer than the 0.75 s tween.
-        if (this.m_stateTimer > 1f)
+        if (this.m_stateTimer > c_slideInOutTime)
         {
             this.State = FinishGUIManager.eState.scoreroll;
         }

@@ -254,9 +254,9 @@ public class Projectile : MonoBehaviour
         float t = Mathf.Clamp01(m_stateTime);
 
         // hack - put this earlier so we see fruit on the path earlier
-        if (t > 0.15f && renderer.sortingLayerID != 2  && Type != eType.result)
+        if (t > 0.15f && renderer.sortingLayerID != (int)eSortingLayer.Player  && Type != eType.result)
         {
-            renderer.sortingLayerID = 2;
+            renderer.sortingLayerID = (int)eSortingLayer.Player;
             renderer.sortingOrder = 10;
         }
 

@@ -47,9 +47,9 @@ public class ProjectileManager : MonoBehaviour
         clone.GetComponent<Projectile>().Type = Projectile.eType.result;
         clone.GetComponent<Projectile>().IsOriginal = false;
 
-        // Result clones go on layer 8 and sorting layer 4, apart from thrown items.
-        clone.layer = 8;
-        clone.renderer.sortingLayerID = 4;
+        // Result clones go on the GUI layer and the UI sorting layer, apart from thrown items.
+        clone.layer = (int)eLayer.GUI;
+        clone.renderer.sortingLayerID = (int)eSortingLayer.UI;
         clone.renderer.sortingOrder = 5;
 
 
@@ -62,9 +62,9 @@ public class ProjectileManager : MonoBehaviour
         clone.GetComponent<Projectile>().FruitType = type;
         clone.GetComponent<Projectile>().Type = Projectile.eType.result;
 
-        clone.layer = 8;
+        clone.layer = (int)eLayer.GUI;
         clone.renderer.sharedMaterial = Resources.Load<Material>("Materials/FruitShadows");
-        clone.renderer.sortingLayerID = 4;
+        clone.renderer.sortingLayerID = (int)eSortingLayer.UI;
 
         return clone;
     }

@@ -264,7 +264,7 @@ public class ResultsGUIManager : MonoBehaviour
 		{
 			// Shorter rows are centred: with 5 items, (4*0.2)/1.7 is about 0.47, lerp gives -0.8,
 			// halved to -0.4.
-			root.position = new Vector3(Mathf.Lerp(0.0f, -1.7f, (root.childCount - 1) * c_alignSpacing / c_alignMaxSpacing) / 2.0f,
+			root.position = new Vector3(Mathf.Lerp(0.0f, -c_alignMaxSpacing, (root.childCount - 1) * c_alignSpacing / c_alignMaxSpacing) / 2.0f,
 				root.position.y,
 				root.position.z);
 		}

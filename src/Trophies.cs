@@ -5,7 +5,7 @@ public class Trophies : MonoBehaviour
 	public const int c_nbTrophyShapes = 3;
 	const int c_nbTrophyTypes = 3;
 	const int c_nbParticles = 18;
-	const int c_sharkTrophyID = 9;
+	public const int c_sharkTrophyID = 9;
 
 
 	int m_currentTrophy;
