@@ -30,7 +30,7 @@ public class EnemySounds : MonoBehaviour
     GameObject objSound = new GameObject(name);
     objSound.transform.parent = m_rootSounds.transform;
     AudioSource asSound = objSound.AddComponent<AudioSource>();
-    asSound.clip = (AudioClip)Resources.Load<AudioClip>(path);
+    asSound.clip = Resources.Load<AudioClip>(path);
 
     return asSound;
   }

@@ -117,18 +117,14 @@ public class FinishGUIManager : MonoBehaviour
 
     private void ComputeAnalytics()
     {
-        OTAnalytics analytics = OTCore.INSTANCE.Analytics;
-        string str1 = "Finish";
-        string str2 = "Mouth Open Percent";
         // Percentage of play time with the mouth open, rounded to a whole number; zero total play
         // time yields a non-finite value.
-        float single = Mathf.Round(Game.INSTANCE.Player.TotalMouthOpenTime / Game.INSTANCE.Player.TotalPlayTime * 100f);
-        analytics.SendEvent(str1, str2, single.ToString());
+        OTCore.INSTANCE.Analytics.SendEvent("Finish", "Mouth Open Percent", Mathf.Round(Game.INSTANCE.Player.TotalMouthOpenTime / Game.INSTANCE.Player.TotalPlayTime * 100f).ToString());
         if (Game.INSTANCE.Mode == Game.eMode.survival)
         {
             // Integer division rounds the score down to a multiple of 25, for example 137 becomes
             // 125, to group scores into buckets.
-            OTCore.INSTANCE.Analytics.SendEvent("Finish", "Survival Score", (Game.INSTANCE.Player.Score.Score / (long)25 * (long)25).ToString());
+            OTCore.INSTANCE.Analytics.SendEvent("Finish", "Survival Score", (Game.INSTANCE.Player.Score.Score / 25 * 25).ToString());
         }
     }
 
@@ -177,9 +173,8 @@ public class FinishGUIManager : MonoBehaviour
     {
         iTween.ScaleTo(this.m_backShine.gameObject, iTween.Hash(new object[] { "x", 1.75f, "y", 1.75f, "time", 1f, "easetype", iTween.EaseType.spring }));
         this.m_backShine.localPosition = this.m_trophies.GetCurrentTrophyPosition();
-        Trophies mTrophies = this.m_trophies;
         // Bronze, silver and gold each take their sound, and the shark trophy its own.
-        switch (mTrophies.CurrentTrophy)
+        switch (this.m_trophies.CurrentTrophy)
         {
             case (int)TrophyType.BronzeBowl:
             case (int)TrophyType.BronzeCup:

@@ -8,13 +8,9 @@ public class Interpolation : MonoBehaviour
 	/// </summary>
 	public static Vector3 CatmullRom(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
 	{
-		Vector3 pos = new Vector3();		
-
 		float tp2 = t*t;
 		float tp3 = t*tp2;
 		
-		pos = 0.5f * ((2.0f * p1) + (-p0 + p2) * t + (2.0f * p0 - 5.0f * p1 + 4 * p2 - p3) * tp2 + (-p0 + 3.0f * p1 - 3.0f * p2 + p3) * tp3);
-
-		return pos;
+		return 0.5f * ((2.0f * p1) + (-p0 + p2) * t + (2.0f * p0 - 5.0f * p1 + 4 * p2 - p3) * tp2 + (-p0 + 3.0f * p1 - 3.0f * p2 + p3) * tp3);
 	}
 }
