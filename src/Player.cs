@@ -311,7 +311,7 @@ public class Player : MonoBehaviour
             m_sounds.Ouch();
         }
 
-        // Refreshes the text here because in arcade mode it shows the active projectile count,
+        // Refreshes the text here because in mission mode it shows the active projectile count,
         // which changed.
         m_score.UpdateText();
     }

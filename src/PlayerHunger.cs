@@ -57,7 +57,7 @@ public class PlayerHunger : MonoBehaviour
                 // despite fixed-step jitter.
                 m_hungerTimer -= m_hungerTime;
 
-                m_hunger = Mathf.Max(m_hunger - 1, 0);
+                m_hunger = Mathf.Max(m_hunger - c_hungerTimeCost, 0);
                 m_meter.SetHunger(m_hunger);
 
                 CheckDeath(false);
